@@ -253,7 +253,7 @@ public class LangManager : MonoBehaviour
 		string sText = string.Empty;
 
 		// A missing id gives an empty string rather than null.
-		if (m_texts != null)
+		if (m_texts != null && m_nCurrentLanguage < m_texts.Count)
 			m_texts[m_nCurrentLanguage].TryGetValue(sId, out sText);
 
 		if (sText == null)

@@ -143,7 +143,7 @@ public class MNU_End : MonoBehaviour
 			sGrade = langMgr.GetString("str_grade_easy");
 			break;
 
-		case GameDifficulty.GDiff_Medium:
+		case GameDifficulty.GDiff_Normal:
 			sGrade = langMgr.GetString("str_grade_medium");
 			break;
 

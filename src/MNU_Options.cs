@@ -112,7 +112,7 @@ public class MNU_Options : MNU_Common
 
 		game.Save();
 
-		if (game.gameContext.m_FromScene == SceneFrom.From_Title)
+		if (game.gameContext.m_FromScene == SceneFrom.From_Menu)
 		{
 			Application.LoadLevel("Title");
 		}

@@ -9,6 +9,10 @@ using System.Runtime.Serialization;
 public enum ARMY_SIDE{
 	ARMY_SIDE_ENEMY = 0,
 	ARMY_SIDE_PLAYER = 1,
+	AS_North,
+	AS_South,
+	AS_Neutral,
+	ARM_ATK,
 }
 [Serializable]
 public class OccupiedCountry

@@ -1,0 +1,6 @@
+public enum AnimReturn
+{
+	Anim_End,
+	Anim_Play,
+	Anim_Callback,
+}

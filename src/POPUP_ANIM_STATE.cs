@@ -1,0 +1,5 @@
+public enum POPUP_ANIM_STATE
+{
+	POPST_OPEN,
+	POPST_CLOSE,
+}

@@ -1,0 +1,5 @@
+public enum PopupType
+{
+	Pop_Ok,
+	Pop_YesNo,
+}

@@ -1,0 +1,6 @@
+public enum SceneFrom
+{
+	From_Menu,
+	From_Map,
+	From_Options,
+}

@@ -1,0 +1,4 @@
+public enum ShopItemList
+{
+	SI_Umbrella,
+}
