@@ -112,8 +112,7 @@ public class ArmyInfo
 		int nOldChange=-1;
 		if (nChange < 0)
 			return ARI;
-		// The loop stops once a pass removes nothing, so an exact match may be missed and the
-		// result can stay above the target.
+		// The loop stops once a pass removes nothing and no larger unit is left to break.
 		while (nChange > 0 ) {
 			if(nOldChange==nChange)
 				break;
@@ -141,9 +140,11 @@ public class ArmyInfo
 				if(ARI.nArt > 0){
 					ARI.nArt--;
 					ARI.nInf+=3;
+					nOldChange=-1;
 				}else if(ARI.nCav > 0){
 					ARI.nCav--;
 					ARI.nInf+=2;
+					nOldChange=-1;
 				}
 			}
 		}
