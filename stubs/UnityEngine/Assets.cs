@@ -230,7 +230,6 @@ namespace UnityEngine
 		internal AssetBundle(string sFolder)
 		{
 			m_sFolder = sFolder;
-			name = Path.GetFileName(sFolder);
 		}
 
 		public Object Load(string sName, Type type)
