@@ -117,8 +117,8 @@ public class Country
       if (m_Texture.width != m_Sprite.width)
       {
         // Maps sprite x back to texel x, e.g. sprite width 240 over texture 256: x 120 becomes
-        // 128, capped at width minus one.
-        fPosX = Mathf.Min(m_Sprite.width-1, fPosX/m_Sprite.width*m_Texture.width);
+        // 128, capped at the texture's width minus one.
+        fPosX = Mathf.Min(m_Texture.width-1, fPosX/m_Sprite.width*m_Texture.width);
       }
       Color colPix = m_Texture.GetPixel((int)fPosX,(int)vPos.y);
       return colPix.a != 0.0f;
