@@ -32,24 +32,32 @@ public static class Player
 	{
 		Console.WriteLine("> " + sCommand);
 		string[] parts = sCommand.Split(':', 2);
-		switch (parts[0])
+		// As in the engine, an exception from the game's input handling is logged and play goes on.
+		try
 		{
-		case "step":
-			Host.Step(int.Parse(parts[1]));
-			return;
-		case "tap":
-			Tap(parts[1]);
-			break;
-		case "slide":
-			UISlider slider = Find(parts[1].Split('=')[0]) as UISlider;
-			if (slider != null)
-				slider.Value = float.Parse(parts[1].Split('=')[1], CultureInfo.InvariantCulture);
-			else
-				Console.WriteLine("No slider " + parts[1]);
-			break;
-		default:
-			Levels.Main.gameObject.SendMessage(sCommand);
-			break;
+			switch (parts[0])
+			{
+			case "step":
+				Host.Step(int.Parse(parts[1]));
+				return;
+			case "tap":
+				Tap(parts[1]);
+				break;
+			case "slide":
+				UISlider slider = Find(parts[1].Split('=')[0]) as UISlider;
+				if (slider != null)
+					slider.Value = float.Parse(parts[1].Split('=')[1], CultureInfo.InvariantCulture);
+				else
+					Console.WriteLine("No slider " + parts[1]);
+				break;
+			default:
+				Levels.Main.gameObject.SendMessage(sCommand);
+				break;
+			}
+		}
+		catch (Exception e)
+		{
+			Debug.LogError(e);
 		}
 		Host.Step(FRAMES_AFTER_COMMAND);
 	}

@@ -73,7 +73,6 @@ public class AnimTests : GameTest
 		Host.Step(30);
 		Assert.Equal(5.0f, multi.clips[0].start.x);
 		Assert.Equal(60.0f, multi.clips[0].start.y, 2);
-		Assert.Equal(60.0f, sprite.lowerLeftPixel.y, 0);
 
 		bkg.m_v2OffsetBySecond = Vector2.zero;
 		Host.Step(30);

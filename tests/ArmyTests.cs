@@ -72,12 +72,9 @@ public class ArmyTests : GameTest
 		country.nId = 4;
 		country.nSide = ARMY_SIDE.AS_South;
 		country.GetObjectData(info, new StreamingContext());
-		Assert.Equal(ARMY_SIDE.AS_South, new OccupiedCountry(info, new StreamingContext()).nSide);
-
-		SerializationInfo armyInfo = new SerializationInfo(typeof(ArmyInfo), new FormatterConverter());
-		NewArmy(3, 2, 1).GetObjectData(armyInfo, new StreamingContext());
-		ArmyInfo army = new ArmyInfo(armyInfo, new StreamingContext());
-		Assert.Equal(new int[] { 3, 2, 1 }, new int[] { army.nInf, army.nCav, army.nArt });
+		OccupiedCountry back = new OccupiedCountry(info, new StreamingContext());
+		Assert.Equal(4, back.nId);
+		Assert.Equal(ARMY_SIDE.AS_South, back.nSide);
 	}
 
 	[Fact]

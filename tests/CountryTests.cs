@@ -61,9 +61,10 @@ public class CountryTests : GameTest
 		Assert.Equal(8.0f, country.m_Sprite.width);
 		Assert.Equal(new Vector3(100, 50, 0).ToString(), country.m_Sprite.transform.localPosition.ToString());
 		Assert.Equal(new Vector3(10, 10, -1).ToString(), country.m_PsFlag.transform.localPosition.ToString());
-		// The left half of the test texture is opaque.
+		// The test texture is opaque but for columns 4 and 5.
 		Assert.True(country.IsInTexture(new Vector2(1, 1)));
-		Assert.False(country.IsInTexture(new Vector2(6, 1)));
+		Assert.False(country.IsInTexture(new Vector2(4, 1)));
+		Assert.True(country.IsInTexture(new Vector2(7, 1)));
 
 		Assert.False(country.m_PsFlag.gameObject.active);
 		Assert.Equal(1.0f, country.m_Sprite.color.g);
@@ -80,6 +81,20 @@ public class CountryTests : GameTest
 		// Without its texture a region is never touched.
 		Country missing = new Country(ReadMap()[1], null, camera);
 		Assert.False(missing.IsInTexture(new Vector2(1, 1)));
+
+		// On a screen narrower than 4:3 the sprite is 6 wide: its x 5 is texel 6.
+		Screen.width = 768;
+		try
+		{
+			Country narrow = new Country(ReadMap()[0], null, camera);
+			Assert.Equal(6.0f, narrow.m_Sprite.width);
+			Assert.True(narrow.IsInTexture(new Vector2(5, 1)));
+			Assert.False(narrow.IsInTexture(new Vector2(4, 1)));
+		}
+		finally
+		{
+			Screen.width = 1024;
+		}
 		AssertNoError();
 	}
 }

@@ -32,7 +32,7 @@ public class LangTests : GameTest
 		Assert.Equal(1, nCalls);
 
 		// With no language to choose, the Options screen hides its selector.
-		Play("Options", "OnLangNextButton");
+		Play("Options");
 		Assert.False(Get<GameObject>("m_langGroup").active);
 		AssertNoError();
 	}

@@ -134,7 +134,7 @@ public class MapPopupTests : GameTest
 		popup.SetDateAnim();
 		Assert.False(popup.m_StMonth.gameObject.active);
 		Assert.True(popup.m_DateAnim.gameObject.active);
-		Host.Step(15);
+		Host.Step(20);
 		Assert.True(popup.m_StMonth.gameObject.active);
 		Assert.False(popup.m_DateAnim.gameObject.active);
 

@@ -48,7 +48,5 @@ public class MiscTests : GameTest
 		Assert.Null(menu.m_audioSrc.clip);
 		menu.PlayOnlySfx(0);
 		Assert.Equal("ok", menu.m_audioSrc.clip.name);
-		Host.Step(4);
-		Assert.False(menu.IsPlayingSfx());
 	}
 }

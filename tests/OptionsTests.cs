@@ -14,9 +14,13 @@ public class OptionsTests : GameTest
 		Assert.Equal(0.5f, Game.saveData.m_OptionsInfo.fMusicVolume, 3);
 		Assert.Equal(0.5f, Game.gameContext.m_AmbianceSource.volume, 3);
 		Assert.Equal(0.5f, GameObject.Find("Main Camera").GetComponent<AudioSource>().volume, 3);
+		// Setting the sliders at the start plays no gauge sound; the first move does.
+		AudioSource source = Get<AudioSource>("m_audioSrc");
+		Assert.Null(source.clip);
 		Run("OnSfxPrevButton");
 		Assert.Equal(0.9f, Game.saveData.m_OptionsInfo.fSfxVolume, 3);
-		Assert.Equal(0.9f, Get<AudioSource>("m_audioSrc").volume, 3);
+		Assert.Equal(0.9f, source.volume, 3);
+		Assert.Equal("m_audioArray[" + (int)MNU_Options.SOUNDS.S_GAUGE + "]", source.clip.name);
 
 		Run("tap:m_showHelpBtn");
 		Assert.Equal(0, Game.GetMapInfo(0).nShowHelpMask);

@@ -116,7 +116,8 @@ public class UIActionBtn : UIButton
 }
 
 /// <summary>
-/// Value is kept within 0..1; a change invokes the method on the slider's script.
+/// Value is kept within 0..1; each time it is set, the method on the slider's script is invoked.
+/// The slider starts at its defaultValue.
 /// </summary>
 public class UISlider : MonoBehaviour
 {
@@ -125,15 +126,17 @@ public class UISlider : MonoBehaviour
 	public string methodToInvoke = string.Empty;
 	float m_fValue;
 
+	void Start()
+	{
+		Value = defaultValue;
+	}
+
 	public float Value
 	{
 		get { return m_fValue; }
 		set
 		{
-			float fValue = Math.Clamp(value, 0.0f, 1.0f);
-			if (fValue == m_fValue)
-				return;
-			m_fValue = fValue;
+			m_fValue = Math.Clamp(value, 0.0f, 1.0f);
 			if (scriptWithMethodToInvoke != null && methodToInvoke != string.Empty)
 				scriptWithMethodToInvoke.gameObject.SendMessage(methodToInvoke);
 		}

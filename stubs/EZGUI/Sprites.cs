@@ -120,7 +120,7 @@ public class PackedSprite : SpriteRoot
 		UVAnimation anim = animations[m_nCurAnim];
 		m_fAnimTime += Time.deltaTime;
 		int nStep = (int)(m_fAnimTime * anim.framerate);
-		if (!anim.loop && nStep >= anim.frameCount - 1)
+		if (!anim.loop && nStep >= anim.frameCount)
 		{
 			nStep = anim.frameCount - 1;
 			m_bPlaying = false;

@@ -132,11 +132,18 @@ namespace UnityEngine
 			get { return Time.time < m_fEndTime; }
 		}
 
+		/// <summary>
+		/// Starts the clip over whatever played.
+		/// </summary>
 		public void Play()
 		{
+			m_fEndTime = 0;
 			Begin(clip);
 		}
 
+		/// <summary>
+		/// Plays over what plays already.
+		/// </summary>
 		public void PlayOneShot(AudioClip oneShot)
 		{
 			Begin(oneShot);

@@ -57,6 +57,8 @@ namespace UnityEngine
 		{
 			for (int nFrame = 0; nFrame < nFrames; nFrame++)
 			{
+				// A coroutine started during this frame goes on at the next.
+				Coroutine[] running = s_Coroutines.ToArray();
 				if (m_sPendingLevel != null)
 					BuildLevel();
 				Time.deltaTime = FRAME_TIME;
@@ -74,7 +76,7 @@ namespace UnityEngine
 					if (script != null && script.gameObject.active && script.m_bStarted)
 						Call(script, "Update");
 				}
-				foreach (Coroutine co in s_Coroutines.ToArray())
+				foreach (Coroutine co in running)
 				{
 					if (co.m_Owner == null || !Advance(co))
 						s_Coroutines.Remove(co);

@@ -327,10 +327,12 @@ namespace UnityEngine
 
 		internal void DestroyComponent(Component c)
 		{
-			if (c is MonoBehaviour)
-				Host.Call(c, "OnDestroy");
+			if (c.m_bDestroyed)
+				return;
 			c.m_bDestroyed = true;
 			m_Components.Remove(c);
+			if (c is MonoBehaviour)
+				Host.Call(c, "OnDestroy");
 		}
 
 		internal void DestroyTree()
