@@ -17,7 +17,7 @@ public class OptionsTests : GameTest
 		// Setting the sliders at the start plays no gauge sound; the first move does.
 		AudioSource source = Get<AudioSource>("m_audioSrc");
 		Assert.Null(source.clip);
-		Run("OnSfxPrevButton");
+		Run("step:10", "OnSfxPrevButton");
 		Assert.Equal(0.9f, Game.saveData.m_OptionsInfo.fSfxVolume, 3);
 		Assert.Equal(0.9f, source.volume, 3);
 		Assert.Equal("m_audioArray[" + (int)MNU_Options.SOUNDS.S_GAUGE + "]", source.clip.name);
