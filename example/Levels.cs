@@ -219,5 +219,10 @@ public static class Levels
 		{
 			((BoxCollider)c).size = new Vector3(300.0f, 200.0f, 1.0f);
 		}
+		else if (c is Sprite)
+		{
+			((Sprite)c).width = 300.0f;
+			((Sprite)c).height = 200.0f;
+		}
 	}
 }

@@ -26,7 +26,7 @@ public class GameContext
 	}
 
 	/// <summary>
-	/// Plays at the music volume; a clip that is already playing goes on.
+	/// Plays in a loop at the music volume; a clip that is already playing goes on.
 	/// </summary>
 	public void PlayAmbiance(AudioClip clip)
 	{
@@ -35,6 +35,7 @@ public class GameContext
 			GameObject go = new GameObject("Ambiance");
 			Object.DontDestroyOnLoad(go);
 			m_AmbianceSource = go.AddComponent<AudioSource>();
+			m_AmbianceSource.loop = true;
 		}
 		m_AmbianceSource.volume = GameSingleton.Instance.saveData.m_OptionsInfo.fMusicVolume;
 		if (m_AmbianceSource.clip == clip && m_AmbianceSource.isPlaying)

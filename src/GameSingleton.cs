@@ -91,6 +91,7 @@ public class GameSingleton
 	public void SetNewGame()
 	{
 		saveData.m_MapInfoArray[saveData.m_OptionsInfo.nSelectedProfile] = new MapInfo();
+		Save();
 	}
 
 	public ControllerMode GetArmyController(ARMY_SIDE As)

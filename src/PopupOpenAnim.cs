@@ -25,16 +25,21 @@ public class PopupOpenAnim
 	}
 
 	/// <summary>
-	/// Starts the slide to the new state's position and returns where the popup stands now; a popup
-	/// already in that state stays at its position.
+	/// Starts the slide from where the popup stands to the new state's position and returns where it
+	/// stands now; a popup already in that state goes on as it was.
 	/// </summary>
 	public Vector3 SetState(POPUP_ANIM_STATE State)
 	{
-		m_vFrom = m_State == POPUP_ANIM_STATE.POPST_OPEN ? m_vOpenPos : m_vClosePos;
-		m_vTo = State == POPUP_ANIM_STATE.POPST_OPEN ? m_vOpenPos : m_vClosePos;
-		m_fMoveStartTime = State != m_State ? Time.time : -1.0f;
-		m_State = State;
-		return m_vFrom;
+		Vector3 vPos = m_State == POPUP_ANIM_STATE.POPST_OPEN ? m_vOpenPos : m_vClosePos;
+		UpdatePosition(ref vPos);
+		if (State != m_State)
+		{
+			m_vFrom = vPos;
+			m_vTo = State == POPUP_ANIM_STATE.POPST_OPEN ? m_vOpenPos : m_vClosePos;
+			m_fMoveStartTime = Time.time;
+			m_State = State;
+		}
+		return vPos;
 	}
 
 	/// <summary>

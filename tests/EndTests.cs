@@ -19,6 +19,7 @@ public class EndTests : GameTest
 		map.nWarTime = 14;
 		map.NorthDifficulty = GameDifficulty.GDiff_Normal;
 		map.SouthDifficulty = GameDifficulty.GDiff_Hard;
+		Game.Save();
 		// The shipped texts are empty: a table of the End screen's own is put in for this test.
 		FieldInfo texts = typeof(LangManager).GetField("m_texts", BindingFlags.NonPublic | BindingFlags.Static);
 		LangManager.GetInstance();
@@ -63,7 +64,10 @@ public class EndTests : GameTest
 
 		Run("tap:SkipButton");
 		Assert.Equal("Title", Host.CurrentLevel);
+		// The ended war and the counters are saved.
+		Reload();
 		Assert.False(Game.IsSavedGame());
+		Assert.Equal(bWin ? 1 : 0, Game.saveData.m_AchievementInfo.nGameWon);
 		AssertNoError();
 	}
 }

@@ -15,6 +15,7 @@ public class MapPopupTests : GameTest
 		popup.OnCancelInfoPopDlg = delegate { nCancel++; };
 
 		// Three lines of size 20 and two button heights of 40; 5 characters of width 10, times 1.5.
+		// The frame keeps the width the scene gave it.
 		popup.SetText("one\ntwo\nthree");
 		popup.ShowHide(true);
 		Assert.Equal("Main Camera", popup.transform.parent.gameObject.name);
@@ -22,6 +23,7 @@ public class MapPopupTests : GameTest
 		Assert.Equal(75.0f, popup.m_BoxCollider.size.x);
 		Assert.Equal(-30.0f, popup.m_PopupButton.transform.localPosition.y);
 		Assert.Equal(140.0f, popup.m_PanelSkin.m_Background.height);
+		Assert.Equal(300.0f, popup.m_PanelSkin.m_Background.width);
 		Assert.False(popup.m_CancelButton.gameObject.active);
 		Run("tap:m_PopupButton", "tap:m_CancelButton");
 		Assert.Equal(1, nOk);
@@ -116,9 +118,15 @@ public class MapPopupTests : GameTest
 		sliding.SetState(POPUP_ANIM_STATE.POPST_CLOSE);
 		Assert.Equal(100.0f, go.transform.position.y);
 		Host.Step(4);
-		Assert.InRange(go.transform.position.y, 101.0f, 583.0f);
+		float fY = go.transform.position.y;
+		Assert.InRange(fY, 101.0f, 583.0f);
+		// Reopened in mid-slide, it turns back from where it stands.
+		sliding.SetState(POPUP_ANIM_STATE.POPST_OPEN);
+		Assert.Equal(fY, go.transform.position.y);
+		Host.Step(1);
+		Assert.InRange(go.transform.position.y, 100.0f, fY - 1.0f);
 		Host.Step(10);
-		Assert.Equal(584.0f, go.transform.position.y);
+		Assert.Equal(100.0f, go.transform.position.y);
 		AssertNoError();
 	}
 

@@ -36,6 +36,7 @@ public class OptionsTests : GameTest
 		Assert.True(Get<UIPanel>("m_creditsPanel").gameObject.active);
 		Assert.False(Get<UIPanel>("m_mainPanel").gameObject.active);
 		Run("step:300");
+		Assert.True(Game.gameContext.m_AmbianceSource.isPlaying);
 		Assert.False(Get<UIPanel>("m_creditsPanel").gameObject.active);
 		Assert.True(Get<UIPanel>("m_mainPanel").gameObject.active);
 

@@ -114,12 +114,14 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Keeps what it plays and for how long; no sound is made.
+	/// Keeps what it plays and for how long; no sound is made. A looping clip plays until another
+	/// is played.
 	/// </summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1.0f;
+		public bool loop;
 		float m_fEndTime;
 
 		/// <summary>
@@ -139,6 +141,8 @@ namespace UnityEngine
 		{
 			m_fEndTime = 0;
 			Begin(clip);
+			if (loop && clip != null)
+				m_fEndTime = float.MaxValue;
 		}
 
 		/// <summary>
