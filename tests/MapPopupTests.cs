@@ -127,6 +127,9 @@ public class MapPopupTests : GameTest
 		Assert.InRange(go.transform.position.y, 100.0f, fY - 1.0f);
 		Host.Step(10);
 		Assert.Equal(100.0f, go.transform.position.y);
+		sliding.SetState(POPUP_ANIM_STATE.POPST_CLOSE);
+		Host.Step(15);
+		Assert.Equal(584.0f, go.transform.position.y);
 		AssertNoError();
 	}
 
