@@ -198,8 +198,8 @@ public class AnimatedSprite
 		
 		// Progress is clamped to 1 so an overshooting frame lands exactly on the end values. For
 		// example, with fDuration 2 and 0.5 s elapsed the coefficient is 0.25, so x moving from 0
-		// to 100 sits at 25.
-		float fTimeCoeff = Mathf.Min(1.0f, fGap/m_KeyArray[m_nCurrentKey].fDuration);
+		// to 100 sits at 25. A key of duration 0 lands on its end values at once.
+		float fTimeCoeff = m_KeyArray[m_nCurrentKey].fDuration > 0.0f ? Mathf.Min(1.0f, fGap/m_KeyArray[m_nCurrentKey].fDuration) : 1.0f;
 		
 		float fPosX = (m_KeyArray[m_nCurrentKey].vEnd.x - m_KeyArray[m_nCurrentKey].vStart.x)*fTimeCoeff+m_KeyArray[m_nCurrentKey].vStart.x;
 		float fPosY = (m_KeyArray[m_nCurrentKey].vEnd.y - m_KeyArray[m_nCurrentKey].vStart.y)*fTimeCoeff+m_KeyArray[m_nCurrentKey].vStart.y;

@@ -102,8 +102,9 @@ public class Country
   {
     m_Sprite.gameObject.SetActiveRecursively(bIsShow);
     // Reactivating the sprite also reactivates the flag, so side is reapplied to hide it again for
-    // neutral regions.
-    UpdateCountrySide();
+    // neutral regions. A hidden region keeps its flag hidden.
+    if (bIsShow)
+      UpdateCountrySide();
   }
   
   /// <summary>
@@ -147,7 +148,7 @@ public class Country
         sLine = sLine + "\n";       
       }
      
+      Debug.Log(" ## " + m_Texture.name + "\n" + sLine);
     }
-    Debug.Log(" ## " + m_Texture.name + "\n" + sLine);
   }
 }

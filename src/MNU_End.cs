@@ -303,9 +303,8 @@ public class MNU_End : MonoBehaviour
 		GameContext		gameContext	= game.gameContext;
 		MapInfo			mapInfo		= game.GetMapInfo();
 		ARMY_SIDE		ArmySide	= gameContext.m_EndInfo.ArmySide;
-		// Uses the opposite side's difficulty, unlike SetBkg, so the hard flag follows the other
-		// army's setting.
-		GameDifficulty	Difficulty	= ArmySide == ARMY_SIDE.AS_North ? mapInfo.SouthDifficulty : mapInfo.NorthDifficulty;
+		// The winner's own difficulty, as SetBkg uses for the grade.
+		GameDifficulty	Difficulty	= ArmySide == ARMY_SIDE.AS_North ? mapInfo.NorthDifficulty : mapInfo.SouthDifficulty;
 		bool			bHard		= Difficulty == GameDifficulty.GDiff_Hard;
 
 		if (bWin)

@@ -299,12 +299,12 @@ public class MNU_Options : MNU_Common
 	
     void OnShowHelpButton(int nState)
     {
-        // Toggles all three maps together, each based on its own mask; 0x3f turns on the six low
+        // Sets all three maps together to the button's new state; 0x3f turns on the six low
         // bits.
         for (int nMap = 0; nMap < 3; nMap++)
         {
             MapInfo info = GameSingleton.Instance.GetMapInfo(nMap);
-			if (info.nShowHelpMask != 0)
+			if (nState != ToggleButtons.STATE_ON)
 			{
 				info.nShowHelpMask = 0;
 			}

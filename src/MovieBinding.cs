@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 
 /// <summary>
-/// Native movie calls exist only in the iOS player; in the macOS editor they are skipped.
+/// Native movie calls exist only in the iOS player; on every other platform they are skipped.
 /// </summary>
 public class MovieBinding : MonoBehaviour
 {
@@ -17,9 +17,9 @@ public class MovieBinding : MonoBehaviour
 
 	public static void PlayMovie(string name, int nBottomMargin)
 	{
-		// The __Internal entry points are not linked in the editor, so calling them there would
-		// fail.
-		if (Application.platform != RuntimePlatform.OSXEditor)
+		// The __Internal entry points are linked only in the iOS player, so calling them elsewhere
+		// would fail.
+		if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 			// Volume is always full.
 			iosPlayMovie(name, 1, nBottomMargin);
@@ -28,13 +28,13 @@ public class MovieBinding : MonoBehaviour
 
 	public static bool IsMoviePlaying()
 	{
-		if (Application.platform != RuntimePlatform.OSXEditor)
+		if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 			return iosIsMoviePlaying();
 		}
 		else
 		{
-			// In the editor a movie never counts as playing, so callers waiting on it return at
+			// Elsewhere a movie never counts as playing, so callers waiting on it return at
 			// once.
 			return false;
 		}
@@ -42,7 +42,7 @@ public class MovieBinding : MonoBehaviour
 
 	public static bool DestroyMovie()
 	{
-		if (Application.platform != RuntimePlatform.OSXEditor)
+		if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 			iosDestroyMovie();
 		}

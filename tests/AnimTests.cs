@@ -49,6 +49,14 @@ public class AnimTests : GameTest
 		Assert.Equal(AnimReturn.Anim_Play, anim.UpdateAnim());
 		Assert.True(anim.m_bIsPlaying);
 		Assert.Equal(0, anim.m_nCurrentKey);
+
+		// A key without a duration lands on its end at once.
+		AnimatedSprite jump = new AnimatedSprite();
+		jump.m_Ps = NewPackedSprite("Jump", null);
+		jump.AddKeyFrame(ReadKey("<KEY vEndX='40'/>"));
+		jump.PlayAnim(false);
+		Assert.Equal(40.0f, jump.m_Ps.transform.localPosition.x);
+		Assert.False(jump.m_bIsPlaying);
 	}
 
 	[Fact]

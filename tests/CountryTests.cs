@@ -74,6 +74,8 @@ public class CountryTests : GameTest
 		Assert.True(country.m_PsFlag.gameObject.active);
 		Assert.Equal(1, country.m_PsFlag.CurAnimIndex);
 		Assert.Equal(0.0f, country.m_Sprite.color.g);
+		country.ShowHide(false);
+		Assert.False(country.m_PsFlag.gameObject.active);
 		infos.m_ArmySide = ARMY_SIDE.AS_Neutral;
 		country.ShowHide(true);
 		Assert.False(country.m_PsFlag.gameObject.active);

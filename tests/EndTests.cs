@@ -6,8 +6,8 @@ using Xunit;
 public class EndTests : GameTest
 {
 	[Theory]
-	[InlineData(true, ARMY_SIDE.AS_North, "BKG_Win_N_Back", 12, 1 << 1, 1, "N won in 14 (medium)")]
-	[InlineData(true, ARMY_SIDE.AS_South, "BKG_Win_S_Back", 12, 1 << 5, 0, "S won in 14 (hard)")]
+	[InlineData(true, ARMY_SIDE.AS_North, "BKG_Win_N_Back", 12, 1 << 1, 0, "N won in 14 (medium)")]
+	[InlineData(true, ARMY_SIDE.AS_South, "BKG_Win_S_Back", 12, 1 << 5, 1, "S won in 14 (hard)")]
 	[InlineData(false, ARMY_SIDE.AS_North, "BKG_Lose_N", 11, 0, 0, "N lost in 14 (medium)")]
 	[InlineData(false, ARMY_SIDE.AS_South, "BKG_Lose_S", 11, 0, 0, "S lost in 14 (hard)")]
 	public void EndScreenForEachSideAndOutcome(bool bWin, ARMY_SIDE Side, string sBackground, int nAnimCount, int nDifficultyMask, int nHardWins, string sMessage)
@@ -52,7 +52,7 @@ public class EndTests : GameTest
 		if (!bWin)
 			Assert.StartsWith(Side == ARMY_SIDE.AS_North ? "NorthLoser" : "SouthLoser", anims[0].m_Ss.gameObject.name);
 
-		// A win is hard when the other side's forces are.
+		// A win is hard when the winner's own forces are.
 		AchievementInfo ach = Game.saveData.m_AchievementInfo;
 		Assert.Equal(bWin ? 1 : 0, ach.nGameWon);
 		Assert.Equal(nHardWins, ach.nHardGameWon);

@@ -25,7 +25,7 @@ public class OptionsTests : GameTest
 		Run("tap:m_showHelpBtn");
 		Assert.Equal(0, Game.GetMapInfo(0).nShowHelpMask);
 		Assert.Equal(0, Game.GetMapInfo(1).nShowHelpMask);
-		Assert.Equal(0x3f, Game.GetMapInfo(2).nShowHelpMask);
+		Assert.Equal(0, Game.GetMapInfo(2).nShowHelpMask);
 		Assert.Equal(ToggleButtons.STATE_OFF, Get<ToggleButtons>("m_showHelpBtn").GetState());
 		Run("tap:m_windowedBtn");
 		Assert.False(Game.saveData.m_OptionsInfo.bFullScreen);

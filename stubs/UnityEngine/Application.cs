@@ -10,6 +10,7 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		OSXEditor,
+		IPhonePlayer,
 	}
 
 	public enum SystemLanguage
