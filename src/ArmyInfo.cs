@@ -106,8 +106,8 @@ public class ArmyInfo
 		ARI.nArt = nArt;
 		ARI.nCav = nCav;
 		ARI.nInf = nInf;
-		int argmentStrength = GetArmyStrength();
-		int nChange = argmentStrength-nStrength;
+		int nArmyStrength = GetArmyStrength();
+		int nChange = nArmyStrength-nStrength;
 
 		int nOldChange=-1;
 		if (nChange < 0)
@@ -123,7 +123,7 @@ public class ArmyInfo
 			// that fit the remaining excess.
 			nQuotient = Mathf.Min (nChange / ArmyInfo.ART_STRENGTH, ARI.nArt);
 			ARI.nArt -= nQuotient;
-			nChange -= nQuotient*3;
+			nChange -= nQuotient*ArmyInfo.ART_STRENGTH;
 			if(nChange>0){
 				nQuotient=Mathf.Min(nChange/ArmyInfo.CAV_STRENGTH, ARI.nCav);
 				ARI.nCav-=nQuotient;
@@ -139,11 +139,11 @@ public class ArmyInfo
 			if(nChange >0){
 				if(ARI.nArt > 0){
 					ARI.nArt--;
-					ARI.nInf+=3;
+					ARI.nInf+=ArmyInfo.ART_STRENGTH;
 					nOldChange=-1;
 				}else if(ARI.nCav > 0){
 					ARI.nCav--;
-					ARI.nInf+=2;
+					ARI.nInf+=ArmyInfo.CAV_STRENGTH;
 					nOldChange=-1;
 				}
 			}

@@ -38,7 +38,7 @@ public class CountryInfos
     m_fRiverPercent = Tools.GetXmlFloatAttribute(ref xr, "fRiverPercent", 0.0f);
     m_vRailStation.x = Tools.GetXmlIntAttribute(ref xr,"RailStationX",0);
     m_vRailStation.y = Tools.GetXmlIntAttribute(ref xr, "RailStationY", 0);
-    int nNcgNb = int.Parse(xr.GetAttribute("nghCount"));
+    int nNghCount = int.Parse(xr.GetAttribute("nghCount"));
     // The three vectors are looked up in this order; a missing one keeps its previous value.
     if (Tools.FindStartElement("M_VPOSITION",ref xr))
     {
@@ -60,8 +60,8 @@ public class CountryInfos
     { 
       // The array is sized from nghCount; if fewer NGH elements are found, the remaining slots
       // stay 0.
-      m_nNeighbourgArray = new int [nNcgNb];
-      for(int i=0;i<nNcgNb;i++)
+      m_nNeighbourgArray = new int [nNghCount];
+      for(int i=0;i<nNghCount;i++)
       {
         if (!Tools.FindStartElement("NGH",ref xr))
         {

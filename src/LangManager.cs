@@ -342,18 +342,18 @@ public class LangManager : MonoBehaviour
 
 	public TextAsset GetFontText(string sFontName)
 	{
-		TextAsset sFont = null;
+		TextAsset fontText = null;
 		
-		m_fontsText.TryGetValue(sFontName, out sFont);
-		return sFont;
+		m_fontsText.TryGetValue(sFontName, out fontText);
+		return fontText;
 	}
 
 	public Texture GetFontTexture(string sFontName)
 	{
-		Texture sFont = null;
+		Texture fontTexture = null;
 		
-		m_fontsTexture.TryGetValue(sFontName, out sFont);
-		return sFont;
+		m_fontsTexture.TryGetValue(sFontName, out fontTexture);
+		return fontTexture;
 	}
 	
 	public void	SetCurrentLangFontForSpriteText(SpriteText spriteText)
@@ -380,7 +380,7 @@ public class LangManager : MonoBehaviour
 			if (sLangTest == sLastLang || sLangTest == sNewLang)
 				nLatinLangCounter ++;
 		
-		return (nLatinLangCounter < 2) ? true : false;
+		return nLatinLangCounter < 2;
 	}
 	
 	public static LangManager GetInstance()

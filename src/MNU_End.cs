@@ -77,7 +77,7 @@ public class MNU_End : MonoBehaviour
 		MapInfo			mapInfo		= GameSingleton.Instance.GetMapInfo();
 		GameContext		gameContext = GameSingleton.Instance.gameContext;
 		// Only "N" or "S"; texture names are built from it, e.g. "BKG_Win_N_Back" or "BKG_Lose_S".
-		string			SyNS		= gameContext.m_EndInfo.ArmySide == ARMY_SIDE.AS_North ? "N" : "S";
+		string			sSide		= gameContext.m_EndInfo.ArmySide == ARMY_SIDE.AS_North ? "N" : "S";
 		LangManager		langMgr		= LangManager.GetInstance();
 		int				nTurn		= GameSingleton.Instance.GetWarTime();
 		string			sMessage	= string.Empty;
@@ -87,13 +87,13 @@ public class MNU_End : MonoBehaviour
 		{
 			if (BkgSprite != null)
 			{
-				string	back = "BKG_Win_" + SyNS + "_Back";
+				string	back = "BKG_Win_" + sSide + "_Back";
 				Tools.SetSpriteLoadedTexture(BkgSprite, back);
 			}
 
 			if (FgSprite != null)
 			{
-				string	front = "BKG_Win_" + SyNS + "_Front";
+				string	front = "BKG_Win_" + sSide + "_Front";
 				Tools.SetSpriteLoadedTexture(FgSprite, front);
 			}
 
@@ -110,7 +110,7 @@ public class MNU_End : MonoBehaviour
 		{
 			if (BkgSprite != null)
 			{
-				string	back = "BKG_Lose_" + SyNS;
+				string	back = "BKG_Lose_" + sSide;
 				Tools.SetSpriteLoadedTexture(BkgSprite, back);
 			}
 
@@ -328,7 +328,7 @@ public class MNU_End : MonoBehaviour
 			// North maps to 0 plus its difficulty value, South to 3 plus its own.
 			int	nVal = ArmySide == ARMY_SIDE.AS_North ? 0 : 3;
 			
-			nVal += (int) (ArmySide == ARMY_SIDE.AS_North ? mapInfo.NorthDifficulty : mapInfo.SouthDifficulty);
+			nVal += (int) Difficulty;
 
 			game.AddAchievement(GameCenterAchievement.GC_DifficultyWon, nVal);
 		}
