@@ -44,7 +44,7 @@ public class Enemy : MonoBehaviour
                 {
                     // Current frame over frame count gives progress, e.g. frame 3 of 12 is 0.25; a
                     // stopped animation reports 1.
-                    return (float)sprite.GetCurAnim().GetCurPosition() / (float)sprite.GetCurAnim().GetFrameCount();
+                    return (float)sprite.GetCurAnim().GetCurPosition() / sprite.GetCurAnim().GetFrameCount();
                 }
                 else
                 {

@@ -182,15 +182,15 @@ public class MNU_Settings : MNU_Common
 
 		int iDifficulty = (int)kMapInfo.GetDifficulty(ARMY_SIDE.AS_North);
 		if (m_levelNorthPrev != null)
-			m_levelNorthPrev.controlIsEnabled = iDifficulty > 0;
+			m_levelNorthPrev.controlIsEnabled = iDifficulty > (int)GameDifficulty.GDiff_Easy;
 		if (m_levelNorthNext != null)
-			m_levelNorthNext.controlIsEnabled = iDifficulty < 2;
+			m_levelNorthNext.controlIsEnabled = iDifficulty < (int)GameDifficulty.GDiff_Hard;
 
 		iDifficulty = (int)kMapInfo.GetDifficulty(ARMY_SIDE.AS_South);
 		if (m_levelSouthPrev != null)
-			m_levelSouthPrev.controlIsEnabled = iDifficulty > 0;
+			m_levelSouthPrev.controlIsEnabled = iDifficulty > (int)GameDifficulty.GDiff_Easy;
 		if (m_levelSouthNext != null)
-			m_levelSouthNext.controlIsEnabled = iDifficulty < 2;
+			m_levelSouthNext.controlIsEnabled = iDifficulty < (int)GameDifficulty.GDiff_Hard;
 	}
 
 	void UpdateAdvancedSettings()
@@ -236,7 +236,7 @@ public class MNU_Settings : MNU_Common
 			// writes them back into MapInfo and GameContext.
 			m_nStartDate = GameContextInstance.m_nStartDate;
 			// m_nStartDate is an offset from 1861, so 0 is shown as 1861.
-			LangManager.GetInstance().SetText(m_startDateLabel, ((int)1861 + m_nStartDate).ToString());
+			LangManager.GetInstance().SetText(m_startDateLabel, (1861 + m_nStartDate).ToString());
 		}
 	}
 
@@ -405,7 +405,7 @@ public class MNU_Settings : MNU_Common
 		GameContext GameContextInstance = GameSingleton.Instance.gameContext;
 		// The start year cycles through four values, from 1861 to 1864, then back to 1861.
 		GameContextInstance.m_nStartDate = (GameContextInstance.m_nStartDate + 1) % 4;
-		string sStartDate = ((int)GameContextInstance.m_nStartDate + 1861).ToString();
+		string sStartDate = (GameContextInstance.m_nStartDate + 1861).ToString();
 
 		if (m_startDateLabel != null)
 			LangManager.GetInstance().SetText(m_startDateLabel, sStartDate);

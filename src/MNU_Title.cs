@@ -103,7 +103,6 @@ public class MNU_Title : MNU_Common
 
     void OnPlayButton()
     {
-        GameSingleton gameSingleton = GameSingleton.Instance;
         // Without a popup panel, Play goes straight to the new-game flow.
         if (m_popupPanel != null)
         {
